@@ -450,7 +450,7 @@ namespace RackStock_DLL
             }
         }
 
-        public void GridConfiguration(ref GridGroupingControl ObjGrid, string ColumnPipe, string SumColPipe, bool IsFilter, string TableName)
+        public void GridConfiguration(ref GridGroupingControl ObjGrid, string ColumnPipe, string SumColPipe, bool IsFilter, string TableName = null)
         {
             try
             {

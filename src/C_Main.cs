@@ -36,6 +36,7 @@ namespace RackStock_DLL
         public static string LogDirectory;
         public static bool DBLogFlag, TxtLogFlag;
         public static string PGConStr;
+        public static int PGCmdTimeOut;
         public static bool IsDebugMode;
 
         int _BranchId, _FormId, _TranType, _FStoreStageId, _TStoreStageId;
