@@ -184,14 +184,14 @@ namespace RackStock_DLL
                         // 34 the table gets an extra predocdetailid column, which the code later
                         // checks for with Contains.
                         DVStock = ObjC.GetDetDV("select  0 as \"FromRack\"," + IsFStore + " as IsFStore," + FStoreStageId + " as FStoreStageId, " +
-                        "0 as ItemType, 0 as ItemId,0 as BatchId,0.0 as ItemQty,0.0 as \"InQty\",0.0 as \"OutQty\",0.0 as \"CostPrice\"," + ParentId + "as parentid," +
+                        "0 as ItemType, 0 as ItemId,0 as BatchId,0.0 as ItemQty,0.0 as \"InQty\",0.0 as \"OutQty\",0.0 as \"CostPrice\"," + ParentId + " as parentid," +
                         "0.0 as \"RejQty\"," + PreDocDetailId + " as predocdetailid " +
                         "  limit 0;");
                     }
                     else
                     {
                         DVStock = ObjC.GetDetDV("select  0 as \"FromRack\"," + IsFStore + " as IsFStore," + FStoreStageId + " as FStoreStageId, " +
-                        "0 as ItemType, 0 as ItemId,0 as BatchId,0.0 as ItemQty,0.0 as \"InQty\",0.0 as \"OutQty\",0.0 as \"CostPrice\"," + ParentId + "as parentid," +
+                        "0 as ItemType, 0 as ItemId,0 as BatchId,0.0 as ItemQty,0.0 as \"InQty\",0.0 as \"OutQty\",0.0 as \"CostPrice\"," + ParentId + " as parentid," +
                         "0.0 as \"RejQty\" " +
                         "  limit 0;");
                     }
@@ -270,7 +270,7 @@ namespace RackStock_DLL
                                     "itemid as ItemId," + ItemQty + " as ItemQty, batchno as \"BatchNo\"," +
                                     "userlotno as \"UserLotNo\",batchdate as \"BatchDate\", mfgdate as \"MFGDate\"," +
                                     "expirydate as \"ExpiryDate\",costprice as \"CostPrice\",mrp as	\"MRP\"," +
-                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,field1,field2,field3,field4,field5," +
+                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,field1,field2,field3,field4,field5," +
                                     "field6,field7,field8,field9,field10,0.0 as \"RejQty\",'0' as parentbatchid,refdocdetailid as predocdetailid " +
                                     "from comn_batchmaster  where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and refdocid=" + PreDocId + " and refdocdetailid=" + PreDocDetailId + " and formid=" + FormId + " ;");
                                 }
@@ -281,7 +281,7 @@ namespace RackStock_DLL
                                     "itemid as ItemId," + ItemQty + " as ItemQty, batchno as \"BatchNo\"," +
                                     "userlotno as \"UserLotNo\",batchdate as \"BatchDate\", mfgdate as \"MFGDate\"," +
                                     "expirydate as \"ExpiryDate\",costprice as \"CostPrice\",mrp as	\"MRP\"," +
-                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,field1,field2,field3,field4,field5," +
+                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,field1,field2,field3,field4,field5," +
                                     "field6,field7,field8,field9,field10,0.0 as \"RejQty\",'0' as parentbatchid,refdocdetailid as predocdetailid " +
                                     "from comn_batchmaster  where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and docid=" + PreDocId + " and refdocdetailid=" + PreDocDetailId + " and formid=" + PreFormId + " ;");
                                 }
@@ -293,7 +293,7 @@ namespace RackStock_DLL
                                     "itemid as ItemId," + ItemQty + " as ItemQty, batchno as \"BatchNo\"," +
                                     "userlotno as \"UserLotNo\",batchdate as \"BatchDate\", mfgdate as \"MFGDate\"," +
                                     "expirydate as \"ExpiryDate\",costprice as \"CostPrice\",mrp as	\"MRP\"," +
-                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,field1,field2,field3,field4,field5," +
+                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,field1,field2,field3,field4,field5," +
                                     "field6,field7,field8,field9,field10,0.0 as \"RejQty\",'0' as parentbatchid,refdocdetailid as predocdetailid " +
                                     "from comn_batchmaster  where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and docid=" + PreDocId + " and refdocdetailid=" + PreDocDetailId + " and formid=" + PreFormId + " ;");
                             }
@@ -305,7 +305,7 @@ namespace RackStock_DLL
                                     "itemid as ItemId," + ItemQty + " as ItemQty, batchno as \"BatchNo\"," +
                                     "userlotno as \"UserLotNo\",batchdate as \"BatchDate\", mfgdate as \"MFGDate\"," +
                                     "expirydate as \"ExpiryDate\",costprice as \"CostPrice\",mrp as	\"MRP\"," +
-                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,field1,field2,field3,field4,field5," +
+                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,field1,field2,field3,field4,field5," +
                                     "field6,field7,field8,field9,field10,0.0 as \"RejQty\",'0' as parentbatchid " +
                                     "from comn_batchmaster " +
                                     "where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and docid=" + PreDocId + " and formid=" + PreFormId + " ;");
@@ -322,7 +322,7 @@ namespace RackStock_DLL
                                 + "" + ItemId + " as ItemId," + ItemQty + " as ItemQty"
                                 + ", generate_series(COALESCE(MAX(SeriesNo),0)+1,COALESCE(MAX(SeriesNo),0)+" + BatchCount + ",1) as \"BatchNo\",null as \"UserLotNo\",'" + SqlText(DocDate) + "' as \"BatchDate\""
                                 + ", '" + SqlText(DocDate) + "' as \"MFGDate\",'" + SqlText(DocDate) + "' as \"ExpiryDate\",0.0 as \"CostPrice\",0.0 as	\"MRP\"," +
-                                "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
+                                "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
                                 "NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,0.0 as \"RejQty\",unnest(string_to_array('" + SqlText(MFG_Date) + "',',')) as parentbatchid," + PreDocDetailId + " as predocdetailid from comn_batchmaster  where itemid=" + ItemId + " and branchid=" + BranchId + " limit " + BatchCount + ";");
                             }
                             else
@@ -332,7 +332,7 @@ namespace RackStock_DLL
                                 + "" + ItemId + " as ItemId," + ItemQty + " as ItemQty"
                                 + ", generate_series(COALESCE(MAX(SeriesNo),0)+1,COALESCE(MAX(SeriesNo),0)+" + BatchCount + ",1) as \"BatchNo\",null as \"UserLotNo\",'" + SqlText(DocDate) + "' as \"BatchDate\""
                                 + ", unnest(string_to_array('" + SqlText(MFG_Date) + "',',')) as \"MFGDate\",'" + SqlText(DocDate) + "' as \"ExpiryDate\",0.0 as \"CostPrice\",0.0 as	\"MRP\"," +
-                                "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
+                                "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
                                 "NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,0.0 as \"RejQty\",'0' as parentbatchid,"+ PreDocDetailId + " as predocdetailid from comn_batchmaster  where itemid=" + ItemId + " and branchid=" + BranchId + " limit " + BatchCount + ";");
                             }
                         }
@@ -343,7 +343,7 @@ namespace RackStock_DLL
                             + "" + ItemId + " as ItemId," + ItemQty + " as ItemQty"
                             + ", generate_series(COALESCE(MAX(SeriesNo),0)+1,COALESCE(MAX(SeriesNo),0)+" + BatchCount + ",1) as \"BatchNo\",null as \"UserLotNo\",'" + SqlText(DocDate) + "' as \"BatchDate\""
                             + ", '" + SqlText(DocDate) + "' as \"MFGDate\",'" + SqlText(DocDate) + "' as \"ExpiryDate\",0.0 as \"CostPrice\",0.0 as	\"MRP\"," +
-                            "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
+                            "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
                             "NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,0.0 as \"RejQty\",'0' as parentbatchid,"+ PreDocDetailId + " as predocdetailid from comn_batchmaster  where itemid=" + ItemId + " and branchid=" + BranchId + " limit " + BatchCount + ";");
                         }
                     }
@@ -377,7 +377,7 @@ namespace RackStock_DLL
                                     + "itemid as ItemId," + ItemQty + " as ItemQty, batchno as \"BatchNo\"," +
                                     "userlotno as \"UserLotNo\",batchdate as \"BatchDate\", mfgdate as \"MFGDate\"," +
                                     "expirydate as \"ExpiryDate\",costprice as \"CostPrice\",mrp as	\"MRP\"," +
-                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,field1,field2,field3,field4,field5," +
+                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,field1,field2,field3,field4,field5," +
                                     "field6,field7,field8,field9,field10,0.0 as \"RejQty\",'0' as parentbatchid,refdocdetailid as predocdetailid " +
                                     "from comn_batchmaster  where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and refdocid=" + PreDocId + " and refdocdetailid=" + PreDocDetailId + " and formid=" + FormId + " ;");
                                     }
@@ -388,7 +388,7 @@ namespace RackStock_DLL
                                     + "itemid as ItemId," + ItemQty + " as ItemQty, batchno as \"BatchNo\"," +
                                     "userlotno as \"UserLotNo\",batchdate as \"BatchDate\", mfgdate as \"MFGDate\"," +
                                     "expirydate as \"ExpiryDate\",costprice as \"CostPrice\",mrp as	\"MRP\"," +
-                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,field1,field2,field3,field4,field5," +
+                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,field1,field2,field3,field4,field5," +
                                     "field6,field7,field8,field9,field10,0.0 as \"RejQty\",'0' as parentbatchid,refdocdetailid as predocdetailid " +
                                     "from comn_batchmaster  where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and docid=" + PreDocId + " and refdocdetailid=" + PreDocDetailId + " and formid=" + PreFormId + " ;");
                                     }
@@ -400,7 +400,7 @@ namespace RackStock_DLL
                                     + "itemid as ItemId," + ItemQty + " as ItemQty, batchno as \"BatchNo\"," +
                                     "userlotno as \"UserLotNo\",batchdate as \"BatchDate\", mfgdate as \"MFGDate\"," +
                                     "expirydate as \"ExpiryDate\",costprice as \"CostPrice\",mrp as	\"MRP\"," +
-                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,field1,field2,field3,field4,field5," +
+                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,field1,field2,field3,field4,field5," +
                                     "field6,field7,field8,field9,field10,0.0 as \"RejQty\",'0' as parentbatchid,refdocdetailid as predocdetailid " +
                                     "from comn_batchmaster  where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and docid=" + PreDocId + " and refdocdetailid=" + PreDocDetailId + " and formid=" + PreFormId + " ;");
                                 }
@@ -412,7 +412,7 @@ namespace RackStock_DLL
                                     + "itemid as ItemId," + ItemQty + " as ItemQty, batchno as \"BatchNo\"," +
                                     "userlotno as \"UserLotNo\",batchdate as \"BatchDate\", mfgdate as \"MFGDate\"," +
                                     "expirydate as \"ExpiryDate\",costprice as \"CostPrice\",mrp as	\"MRP\"," +
-                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,field1,field2,field3,field4,field5," +
+                                    "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,field1,field2,field3,field4,field5," +
                                     "field6,field7,field8,field9,field10,0.0 as \"RejQty\",'0' as parentbatchid " +
                                     "from comn_batchmaster " +
                                     "where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and docid=" + PreDocId + " and formid=" + PreFormId + " ;");
@@ -440,7 +440,7 @@ namespace RackStock_DLL
                         + "" + ItemId + " as ItemId," + ItemQty + " as ItemQty"
                         + ", generate_series(COALESCE(MAX(SeriesNo),0)+1,COALESCE(MAX(SeriesNo),0)+" + BatchCount + ",1) as \"BatchNo\",null as \"UserLotNo\",'" + SqlText(DocDate) + "' as \"BatchDate\""
                         + ", '" + SqlText(DocDate) + "' as \"MFGDate\",'" + SqlText(DocDate) + "' as \"ExpiryDate\",0.0 as \"CostPrice\",0.0 as	\"MRP\"," +
-                        "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
+                        "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
                         "NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,0.0 as \"RejQty\",unnest(string_to_array('" + SqlText(MFG_Date) + "',',')) as parentbatchid," + PreDocDetailId + " as predocdetailid from comn_batchmaster  where itemid=" + ItemId + " and branchid=" + BranchId + " limit " + BatchCount + ";");
                                 }
                                 else
@@ -450,7 +450,7 @@ namespace RackStock_DLL
                         + "" + ItemId + " as ItemId," + ItemQty + " as ItemQty"
                         + ", generate_series(COALESCE(MAX(SeriesNo),0)+1,COALESCE(MAX(SeriesNo),0)+" + BatchCount + ",1) as \"BatchNo\",null as \"UserLotNo\",'" + SqlText(DocDate) + "' as \"BatchDate\""
                         + ", unnest(string_to_array('" + SqlText(MFG_Date) + "',',')) as \"MFGDate\",'" + SqlText(DocDate) + "' as \"ExpiryDate\",0.0 as \"CostPrice\",0.0 as	\"MRP\"," +
-                        "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + "as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
+                        "0.0 as \"InQty\",0.0 as \"OutQty\"," + ParentId + " as parentid,NULL field1,NULL field2,NULL field3,NULL field4,NULL field5," +
                         "NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,0.0 as \"RejQty\",'0' as parentbatchid,"+ PreDocDetailId + " as predocdetailid from comn_batchmaster  where itemid=" + ItemId + " and branchid=" + BranchId + " limit " + BatchCount + ";");
                                 }
                                 foreach (DataRow DRR in DTEx.Rows)
@@ -470,7 +470,7 @@ namespace RackStock_DLL
                                 // number of 13 with BatchCount 3 gives 13, 14 and 15.
                                 DataRow DRR = ObjC.GetDetDR("select false as IsFStore,0 as FStoreStageId,0 as BatchId, 2 as ItemType," + ItemId + " as ItemId," + ItemQty + " as ItemQty, "
                                 + "COALESCE(MAX(SeriesNo),0)+1 as \"BatchNo\",null as \"UserLotNo\",null as \"BatchDate\", null as \"MFGDate\","
-                                + "null as \"ExpiryDate\",null as	\"CostPrice\",null as \"MRP\",null as \"InQty\",null as \"OutQty\"," + ParentId + "as parentid "
+                                + "null as \"ExpiryDate\",null as	\"CostPrice\",null as \"MRP\",null as \"InQty\",null as \"OutQty\"," + ParentId + " as parentid "
                                 + ",NULL field1,NULL field2,NULL field3,NULL field4,NULL field5,NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,0.0 as \"RejQty\",'0' as parentbatchid,"+ PreDocDetailId + " as predocdetailid  from comn_batchmaster  where itemid=" + ItemId + " and branchid=" + BranchId + "  limit 1;");
                                 for (int i = 0; BatchCount > i; i++)
                                 {
@@ -535,7 +535,7 @@ namespace RackStock_DLL
                             + "coalesce(tempserial.batch_id," + BatchId + ") as BatchId," +
                             ItemType + " as ItemType, " + ItemId + " as ItemId,1 as ItemQty, " + DefaultRackF + " as \"FromRack\",0 as \"InQty\",tempserial.serialno as \"SerialNo\","
                             + "tempserial.serialno as \"UserSerialNo\",'" + SqlText(DocDate) + "' as \"SerialDate\", coalesce(psm.mfgdate,tempserial.manufacturingdate) as \"MFGDate\",'"
-                            + "" + SqlText(DocDate) + "' as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + "as parentid,"
+                            + "" + SqlText(DocDate) + "' as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + " as parentid,"
                             + "NULL field1,NULL field2,NULL field3,NULL field4,NULL field5,NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,"
                             + "tempserial.serialdetailid as serialid from pur_inwardchallantempserialdetail tempserial "
                             + "inner join pur_inwardchallandetail icd on icd.inwardchallanid=tempserial.inwardchallanid and icd.inwardchallandetailid=tempserial.inwardchallandetailid "
@@ -548,7 +548,7 @@ namespace RackStock_DLL
                             + "coalesce(tempserial.batch_id," + BatchId + ") as BatchId," +
                             ItemType + " as ItemType, " + ItemId + " as ItemId,1 as ItemQty, " + DefaultRackF + " as \"FromRack\",0 as \"InQty\",tempserial.serialno as \"SerialNo\","
                             + "tempserial.serialno as \"UserSerialNo\",'" + SqlText(DocDate) + "' as \"SerialDate\", tempserial.manufacturingdate as \"MFGDate\",'"
-                            + "" + SqlText(DocDate) + "' as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + "as parentid,"
+                            + "" + SqlText(DocDate) + "' as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + " as parentid,"
                             + "NULL field1,NULL field2,NULL field3,NULL field4,NULL field5,NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,"
                             + "tempserial.serialdetailid as serialid from pur_inwardchallantempserialdetail tempserial "
                             + "inner join pur_inwardchallandetail icd on icd.inwardchallanid=tempserial.inwardchallanid and icd.inwardchallandetailid=tempserial.inwardchallandetailid "
@@ -560,7 +560,7 @@ namespace RackStock_DLL
                     {
                         // This empty table only defines the column layout for manual serial entry.
                         DVSerial = ObjC.GetDetDV("select  false as IsFStore,0 as FStoreStageId,0 as BatchId, 0 as ItemType, 0 as ItemId,0.0 as ItemQty, 0 as \"FromRack\",0.0 as \"InQty\",'' as \"SerialNo\"," +
-                        "'' as \"UserSerialNo\",null as \"SerialDate\", null as \"MFGDate\",null as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + "as parentid," +
+                        "'' as \"UserSerialNo\",null as \"SerialDate\", null as \"MFGDate\",null as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + " as parentid," +
                         "NULL field1,NULL field2,NULL field3,NULL field4,NULL field5,NULL field6,NULL field7,NULL field8,NULL field9,NULL field10   limit 0;");
                     }
                     DVSerial.Table.Columns["BatchId"].DefaultValue = 0;
@@ -602,7 +602,7 @@ namespace RackStock_DLL
                            + "coalesce(tempserial.batch_id," + BatchId + ") as BatchId," +
                            ItemType + " as ItemType, " + ItemId + " as ItemId,1 as ItemQty, " + DefaultRackF + " as \"FromRack\",0 as \"InQty\",tempserial.serialno as \"SerialNo\","
                            + "tempserial.serialno as \"UserSerialNo\",'" + SqlText(DocDate) + "' as \"SerialDate\", coalesce(psm.mfgdate,tempserial.manufacturingdate) as \"MFGDate\",'"
-                           + "" + SqlText(DocDate) + "' as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + "as parentid,"
+                           + "" + SqlText(DocDate) + "' as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + " as parentid,"
                            + "NULL field1,NULL field2,NULL field3,NULL field4,NULL field5,NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,"
                            + "tempserial.serialdetailid as serialid from pur_inwardchallantempserialdetail tempserial "
                            + "inner join pur_inwardchallandetail icd on icd.inwardchallanid=tempserial.inwardchallanid and icd.inwardchallandetailid=tempserial.inwardchallandetailid "
@@ -615,7 +615,7 @@ namespace RackStock_DLL
                            + "coalesce(tempserial.batch_id," + BatchId + ") as BatchId," +
                            ItemType + " as ItemType, " + ItemId + " as ItemId,1 as ItemQty, " + DefaultRackF + " as \"FromRack\",0 as \"InQty\",tempserial.serialno as \"SerialNo\","
                            + "tempserial.serialno as \"UserSerialNo\",'" + SqlText(DocDate) + "' as \"SerialDate\", tempserial.manufacturingdate as \"MFGDate\",'"
-                           + "" + SqlText(DocDate) + "' as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + "as parentid,"
+                           + "" + SqlText(DocDate) + "' as \"ExpiryDate\",0 as \"CostPrice\",0 as \"MRP\",null as \"OutQty\"," + ParentId + " as parentid,"
                            + "NULL field1,NULL field2,NULL field3,NULL field4,NULL field5,NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,"
                            + "tempserial.serialdetailid as serialid from pur_inwardchallantempserialdetail tempserial "
                            + "inner join pur_inwardchallandetail icd on icd.inwardchallanid=tempserial.inwardchallanid and icd.inwardchallandetailid=tempserial.inwardchallandetailid "
@@ -966,7 +966,7 @@ namespace RackStock_DLL
                         Str = "SELECT sd.branchid,sd.storestageid as FStoreStageId,sd.isstore as IsFStore,sd.rackid as \"FromRack\",sd.itemid,sd.batchid ";
                         Str += "\n ,rm.rackcode as \"Rack\",im.itemname as \"ItemName\",bm.batchno as \"BatchNo\",sd.Stock as \"Stock\" ";
                         Str += "\n ,0 as serialid,'' as \"SerialNo\",'' as \"UserSerialNo\",sd2.DocId,sd2.DocDetailid,coalesce(sd2.OutQty,0) as \"OutQty\",false as oldisconsumed,false as \"IsConsumed\",0 as \"CostPrice\" ";
-                        Str += "\n ,0 as \"ToRack\"," + IsTStore + " as IsTStore," + TStoreStageId + " as TStoreStageId,sd2.stockdetailid," + ParentId + "as parentid ,0.0 as \"RejQty\"";
+                        Str += "\n ,0 as \"ToRack\"," + IsTStore + " as IsTStore," + TStoreStageId + " as TStoreStageId,sd2.stockdetailid," + ParentId + " as parentid ,0.0 as \"RejQty\"";
                         Str += "\n FROM temp_stock sd ";
                         Str += "\n LEFT JOIN stor_rackmaster rm ON sd.rackid=rm.rackid  ";
                         Str += "\n LEFT JOIN stor_itemmaster im ON sd.itemid=im.itemid";
@@ -983,7 +983,7 @@ namespace RackStock_DLL
                         Str = " SELECT sd.branchid,sd.storestageid as FStoreStageId,sd.isstore as IsFStore,sd.rackid as \"FromRack\",sd.itemid,sd.batchid";
                         Str += "\n ,rm.rackcode as \"Rack\",im.itemname as \"ItemName\",bm.batchno as \"BatchNo\",1 as \"Stock\" ";
                         Str += "\n ,sm.serialid,sm.serialno as \"SerialNo\",sm.userserialno as \"UserSerialNo\",sd2.DocId,sd2.DocDetailid ,(case When sd.IsConsumed=true then 1 else 0 end) as \"OutQty\",sd.IsConsumed as oldisconsumed,sd.IsConsumed as \"IsConsumed\" ,0 as \"CostPrice\"";
-                        Str += "\n ,0 as \"ToRack\" ," + IsTStore + " as IsTStore," + TStoreStageId + " as TStoreStageId,sd2.stockdetailid," + ParentId + "as parentid,0.0 as \"RejQty\"";
+                        Str += "\n ,0 as \"ToRack\" ," + IsTStore + " as IsTStore," + TStoreStageId + " as TStoreStageId,sd2.stockdetailid," + ParentId + " as parentid,0.0 as \"RejQty\"";
                         Str += "\n FROM temp_stock sd";
                         Str += "\n INNER JOIN comn_serialmaster sm ON sd.branchid=sm.branchid AND sd.storestageid=sm.storestageid AND sd.isstore=sm.isstore AND sd.rackid=sm.rackid AND sd.itemid=sm.itemid AND sd.batchid=sm.batchid ";
                         Str += "\n AND sd.serialid=sm.serialid";
@@ -1466,7 +1466,8 @@ namespace RackStock_DLL
                         DSRackDet.Tables.Add(DT);
                         DSRackDet.Tables[1].TableName = "SerialDetail";
                         // The relation links serials to rack rows on docdetailid, itemid and
-                        // batchid, so both tables must contain those columns.
+                        // batchid, so both tables must contain those columns. A line can hold
+                        // several rack rows of one batch, so the key is not made unique.
                         DataColumn[] DCPStockId = new DataColumn[3];
                         DCPStockId[0] = DSRackDet.Tables[0].Columns["docdetailid"];
                         DCPStockId[1] = DSRackDet.Tables[0].Columns["itemid"];
@@ -1475,7 +1476,7 @@ namespace RackStock_DLL
                         DCCStockId[0] = DSRackDet.Tables[1].Columns["docdetailid"];
                         DCCStockId[1] = DSRackDet.Tables[1].Columns["itemid"];
                         DCCStockId[2] = DSRackDet.Tables[1].Columns["batchid"];
-                        DSRackDet.Relations.Add(new DataRelation("SerialDetail", DCPStockId, DCCStockId));
+                        DSRackDet.Relations.Add(new DataRelation("SerialDetail", DCPStockId, DCCStockId, false));
                     }
                 }
                 ViewRackDetail VWR = new ViewRackDetail(this);
