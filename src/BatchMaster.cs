@@ -302,9 +302,6 @@ namespace RackStock_DLL
             {
                 if (ObjM.IsUpdateMode)
                 {
-                    // Update mode binds the saved-batch view, but Apply rewrites lot numbers in
-                    // DVBatch. Edits made here reach DVSavedBatch only if both views share one
-                    // table.
                     gridGroupingControl_BatchMast.DataSource = ObjM.DVSavedBatch;
                 }
                 else
@@ -390,11 +387,11 @@ namespace RackStock_DLL
                 if (ObjM.IsUpdateMode)
                 {
                     // Copy batch no into lot no if not given.
-                    ObjM.DVBatch.Table.Select("UserLotNo is null").ToList().ForEach(r => r["UserLotNo"] = r["BatchNo"]);
+                    ObjM.DVSavedBatch.Table.Select("UserLotNo is null").ToList().ForEach(r => r["UserLotNo"] = r["BatchNo"]);
                     // AcceptChanges marks every row in the table Unchanged, including edits from
                     // the grid. After this, a later adapter update will not see these rows as
                     // modified.
-                    ObjM.DVBatch.Table.AcceptChanges();
+                    ObjM.DVSavedBatch.Table.AcceptChanges();
                 }
                 else
                 {
