@@ -24,6 +24,16 @@ namespace Syncfusion.Windows.Forms
         public bool IsBackStageButton { get; set; }
         public bool UseVisualStyle { get; set; }
         public string ThemeName { get; set; }
+
+        // Mono draws no text when the font is taller than the space inside the button's border
+        // (the 21-pixel buttons of the dialogs), so the text is drawn across the whole button.
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Type.GetType("Mono.Runtime") != null)
+                TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoClipping);
+        }
     }
 }
 
