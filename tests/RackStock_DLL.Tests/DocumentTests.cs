@@ -107,13 +107,16 @@ namespace RackStock_DLL.Tests
             int Store = Db.Store(out Racks);
             C_Main M = Db.ReceiveSerials(Db.Item(), Store, Racks, true, 2, 1);
             int Rows = 0, Serials = 0;
+            string Total = null;
             using (new User(f =>
             {
                 Rows = Screen.Rows(f);
                 Serials = Screen.ChildRows(f);
+                Total = Screen.Total(f, "InQty");
             }))
                 M.ViewRackDetail();
             Assert.Equal(2, Rows);
+            Assert.Equal("InQty: 3", Total);
             Assert.Equal(3, Serials);
             Assert.Equal(3, M.DSRackDet.Tables["SerialDetail"].Rows.Count);
         });

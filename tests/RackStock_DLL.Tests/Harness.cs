@@ -163,6 +163,12 @@ namespace RackStock_DLL.Tests
                 .Invoke(C, new object[] { Args });
         }
 
+        /// <summary>The summary shown under the grid for a column, such as "InQty: 10".</summary>
+        public static string Total(Form F, string Column)
+        {
+            return Grid(F).Controls.Find("Total" + Column, true)[0].Text;
+        }
+
         public static void Click(Form F, string Name)
         {
             ((Button)F.Controls.Find(Name, true)[0]).PerformClick();
