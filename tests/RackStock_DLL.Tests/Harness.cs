@@ -250,11 +250,10 @@ namespace RackStock_DLL.Tests
             }
         }
 
-        /// <summary>Receives a plain item through the rack dialog, Qty[i] into Racks[i].</summary>
-        public static C_Main Receive(int Item, int Store, int[] Racks, params decimal[] Qty)
+        /// <summary>The user's rows in the rack or serial dialog: Qty[i] into Racks[i], then Apply.</summary>
+        static Action<Form> IntoRacks(int[] Racks, decimal[] Qty)
         {
-            C_Main M = Document();
-            using (new User(f =>
+            return f =>
             {
                 for (int i = 0; i < Qty.Length; i++)
                 {
@@ -263,7 +262,14 @@ namespace RackStock_DLL.Tests
                     Screen.Set(f, Row, "FromRack", Racks[i]);
                 }
                 Screen.Apply(f);
-            }))
+            };
+        }
+
+        /// <summary>Receives a plain item through the rack dialog, Qty[i] into Racks[i].</summary>
+        public static C_Main Receive(int Item, int Store, int[] Racks, params decimal[] Qty)
+        {
+            C_Main M = Document();
+            using (new User(IntoRacks(Racks, Qty)))
                 Assert.True(M.ShowPopupIn(Item, Qty.Sum(), false, false, true, Store, false));
             Assert.True(Save((c, t) => M.SaveStockIn(1, Item, ref c, ref t)));
             return M;
@@ -295,16 +301,7 @@ namespace RackStock_DLL.Tests
         public static C_Main ReceiveSerials(int Item, int Store, int[] Racks, bool Batch, params decimal[] Qty)
         {
             C_Main M = Document();
-            Action<Form> Serials = f =>
-            {
-                for (int i = 0; i < Qty.Length; i++)
-                {
-                    int Row = i == 0 ? 0 : Screen.AddRow(f);
-                    Screen.Set(f, Row, "InQty", Qty[i]);
-                    Screen.Set(f, Row, "FromRack", Racks[i]);
-                }
-                Screen.Apply(f);
-            };
+            Action<Form> Serials = IntoRacks(Racks, Qty);
             using (Batch ? new User(Screen.Apply, Serials) : new User(Serials))
                 Assert.True(M.ShowPopupIn(Item, Qty.Sum(), Batch, true, true, Store, false));
             Assert.True(Save((c, t) => M.SaveStockIn(1, Item, ref c, ref t)));
