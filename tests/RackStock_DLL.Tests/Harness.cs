@@ -31,15 +31,26 @@ namespace RackStock_DLL.Tests
             T.IsBackground = true;
             T.SetApartmentState(ApartmentState.STA);
             T.Start();
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => { Work.CompleteAdding(); T.Join(TimeSpan.FromSeconds(10)); };
         }
 
         public static void Run(Action Body)
         {
             Exception Error = null;
             var Done = new ManualResetEventSlim();
-            Work.Add(() => { try { Body(); } catch (Exception Ex) { Error = Ex; } finally { Done.Set(); } });
+            Work.Add(() => { try { Body(); } catch (Exception Ex) { Error = Ex; } finally { Settle(); Done.Set(); } });
             if (!Done.Wait(TimeSpan.FromMinutes(3))) throw new TimeoutException("UI work did not finish");
             if (Error != null) ExceptionDispatchInfo.Capture(Error).Throw();
+        }
+
+        /// <summary>
+        /// Mono finalizes what a dialog leaves behind (back buffers, fonts, graphics) on its
+        /// finalizer thread, into X11 and libgdiplus; done here, no drawing runs beside it.
+        /// </summary>
+        static void Settle()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
     }
 
@@ -72,6 +83,7 @@ namespace RackStock_DLL.Tests
             {
                 var Field = F.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                 Messages.Add(Field != null ? Convert.ToString(Field.GetValue(F)) : F.Text);
+                Answered.Add(F);
                 F.DialogResult = DialogResult.OK;
                 return;
             }
@@ -89,6 +101,7 @@ namespace RackStock_DLL.Tests
         {
             Tick.Stop();
             Tick.Dispose();
+            foreach (Form F in Answered) if (!F.IsDisposed) F.Dispose();
             if (Error != null) ExceptionDispatchInfo.Capture(Error).Throw();
         }
     }
