@@ -751,9 +751,9 @@ namespace RackStock_DLL
                 switch (ItemType)
                 {
                     case 1: LoadRackGrid(); break;
-                    case 2: if (LoadBatchGrid() && !IsOnlyBatch) { LoadRackGrid(); } break;
+                    case 2: if (LoadBatchGrid() && !IsOnlyBatch) { ItemFlag = false; LoadRackGrid(); } break;
                     case 3: LoadSerialGrid(); break;
-                    case 4: if (LoadBatchGrid() && !IsOnlyBatch) { LoadSerialGrid(); } break;
+                    case 4: if (LoadBatchGrid() && !IsOnlyBatch) { ItemFlag = false; LoadSerialGrid(); } break;
                 }
                 // A popup that was not confirmed discards this item's pending in-rows so they are
                 // not saved.

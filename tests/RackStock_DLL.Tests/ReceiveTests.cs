@@ -104,6 +104,20 @@ namespace RackStock_DLL.Tests
         });
 
         [Fact]
+        public void RackDialogCancelledAfterAnAppliedBatchDialogSavesNothing() => Ui.Run(() =>
+        {
+            int[] Racks;
+            int Store = Db.Store(out Racks);
+            int Item = Db.Item();
+            C_Main M = Db.Document();
+            using (new User(Screen.Apply, f => Screen.Click(f, "BtnCancel_Cancel")))
+                Assert.False(M.ShowPopupIn(Item, 10, true, false, true, Store, false));
+            Db.Save((c, t) => M.SaveStockIn(1, Item, ref c, ref t));
+            Assert.Equal(0, Db.Id("SELECT count(*) FROM comn_batchmaster WHERE itemid=" + Item));
+            Assert.Equal(0, Db.Id("SELECT count(*) FROM comn_stockdetail WHERE itemid=" + Item));
+        });
+
+        [Fact]
         public void OnlyBatchSavesBatchesThatAnExistingBatchReceiptOffersWithoutTheBatchDialog() => Ui.Run(() =>
         {
             int[] Racks;
