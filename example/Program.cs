@@ -9,7 +9,7 @@ namespace Example
 {
     /// <summary>
     /// Plays the host ERP for one document dated today: receives an item into racks, issues half of
-    /// it, and shows the document's rack detail. Items 1-4 of masters.sql are of types 1-4.
+    /// it once received, and shows the document's rack detail. Items 1-4 of masters.sql are of types 1-4.
     /// </summary>
     static class Program
     {
@@ -31,7 +31,8 @@ namespace Example
             PgSqlConnection Con = new PgSqlConnection(C_Main.PGConStr);
             Con.Open();
 
-            if (Doc.ShowPopupIn(ItemId, Qty, IsBatch, IsSerial, true, Store, false))
+            bool Received = Doc.ShowPopupIn(ItemId, Qty, IsBatch, IsSerial, true, Store, false);
+            if (Received)
             {
                 PgSqlTransaction Tran = Con.BeginTransaction();
                 Doc.SaveStockIn(1, ItemId, ref Con, ref Tran);
@@ -40,7 +41,7 @@ namespace Example
             }
 
             decimal OutQty = Math.Max(1, Math.Floor(Qty / 2));
-            if (Doc.ShowPopupOut(ItemId, OutQty, IsBatch, IsSerial, 2, true, Store, false, 0, 0, false))
+            if (Received && Doc.ShowPopupOut(ItemId, OutQty, IsBatch, IsSerial, 2, true, Store, false, 0, 0, false))
             {
                 PgSqlTransaction Tran = Con.BeginTransaction();
                 Doc.AdvisoryLock(ref Con, ref Tran);
