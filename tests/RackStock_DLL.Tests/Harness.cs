@@ -23,6 +23,9 @@ namespace RackStock_DLL.Tests
 
         static Ui()
         {
+            // The tests type through no X input method. In stress runs with Mono's XIM on, a test
+            // host died of heap corruption 4 times in 73; with it off, never in 106.
+            Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
             var T = new Thread(() =>
             {
                 Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
