@@ -24,6 +24,8 @@ namespace RackStock_DLL
         C_Main ObjM;
 
         DataTable DT;
+        // Set while WriteLog inserts into log.comn_log, so a failing insert is not logged again.
+        bool IsDBLogging;
         #endregion Variables
 
         public C_Common(C_Main PObjM)
@@ -88,9 +90,11 @@ namespace RackStock_DLL
                     Fs.Close();                   
                 }
 
-                if (C_Main.DBLogFlag)
+                if (C_Main.DBLogFlag && !IsDBLogging)
                 {
-                    PgScript("INSERT INTO log.comn_log (log, createdby) VALUES ( '" + Msg.Replace("'", "''") + "'," + C_Main.CurrUser + ");");
+                    IsDBLogging = true;
+                    try { PgScript("INSERT INTO log.comn_log (log, createdby) VALUES ( '" + Msg.Replace("'", "''") + "'," + C_Main.CurrUser + ");"); }
+                    finally { IsDBLogging = false; }
                 }
             }
             catch (Exception)
@@ -386,7 +390,7 @@ namespace RackStock_DLL
                         PgAdp = new PgSqlDataAdapter(StrQuery, PgCon);
                         DT = new DataTable();
                         PgAdp.Fill(DT);
-                        return DT.Rows[0];
+                        return DT.Rows.Count > 0 ? DT.Rows[0] : null;
                     }
                     else
                     {

@@ -417,11 +417,17 @@ namespace RackStock_DLL
                                     "from comn_batchmaster " +
                                     "where isactive=true and itemid=" + ItemId + " and branchid=" + BranchId + " and docid=" + PreDocId + " and formid=" + PreFormId + " ;");
                             }
+                            // A cached table with a predocdetailid column gives the appended
+                            // rows the current PreDocDetailId, so its filters and the save see them.
+                            if (DVBatch.Table.Columns.Contains("predocdetailid"))
+                            {
+                                DVBatch.Table.Columns["predocdetailid"].DefaultValue = PreDocDetailId;
+                            }
                             foreach (DataRow DRR in DTEx.Rows)
                             {
                                 // Rows.Add is positional, so the values must follow the column
                                 // order of the DVBatch query. The trailing parentbatchid here is
-                                // always '0'.
+                                // always '0'; predocdetailid, when present, takes its default.
                                 DVBatch.Table.Rows.Add(IsFStore, FStoreStageId, DRR["BatchId"], 2, DRR["ItemId"],
                                 ItemQty, DRR["BatchNo"], DRR["UserLotNo"], DRR["BatchDate"], DRR["MFGDate"], DRR["ExpiryDate"], DRR["CostPrice"],
                                 DRR["MRP"], 0, 0, DRR["parentid"],
@@ -574,12 +580,13 @@ namespace RackStock_DLL
                 {
                     if (IsScan)
                     {
-                        // The list starts with "0" so that NOT IN always has a value. The check is
-                        // always true, so every serialid already loaded is added to the list.
+                        // The list starts with "0" so that NOT IN always has a value. Every
+                        // serialid still loaded is added; rows deleted by a cancelled popup are
+                        // skipped, so their serials can be fetched again.
                         string Serailid = "0";
                         foreach (DataRow DR in DVSerial.Table.Rows)
                         {
-                            if (Serailid != string.Empty)
+                            if (DR.RowState != DataRowState.Deleted)
                             {
                                 Serailid = Serailid + "," + DR["serialid"].ToString();
                             }
@@ -623,11 +630,10 @@ namespace RackStock_DLL
                             }
                             foreach (DataRow DRS in DTEx.Rows)
                             {
-                                // Appended scanned serials are always stored with ItemType 4,
-                                // whatever the current ItemType is.
+                                // Appended scanned serials are stored with the current ItemType.
                                 DVSerial.Table.Rows.Add(DRS["isselect"], IsFStore, FStoreStageId,
                                 DRS["BatchId"],
-                                4, DRS["ItemId"],
+                                ItemType, DRS["ItemId"],
                                 1, DRS["FromRack"], 0, DRS["SerialNo"], DRS["UserSerialNo"], DRS["SerialDate"],
                                 DRS["MFGDate"], DRS["ExpiryDate"], DRS["CostPrice"], DRS["MRP"], 0, DRS["parentid"],
                                 null, null, null, null, null, null, null, null, null, null, DRS["serialid"]);
@@ -654,11 +660,11 @@ namespace RackStock_DLL
                 DVSerial.Table.Columns["CostPrice"].DefaultValue = 0;
                 DVSerial.Table.Columns["MRP"].DefaultValue = 0;
                 DVSerial.Table.Columns["FromRack"].DefaultValue = DefaultRackF;
-                if (IsBatch)
+                if (IsBatch && DVBatch.Count > 0)
                 {
-                    // The default batch is the first row of the whole batch table, not of the
-                    // filtered view.
-                    DVSerial.Table.Columns["BatchId"].DefaultValue = DVBatch.Table.Rows[0]["batchid"];
+                    // The default batch is the first row of the batch view, which LoadBatchGrid
+                    // filtered to this item, store and parent.
+                    DVSerial.Table.Columns["BatchId"].DefaultValue = DVBatch[0]["batchid"];
                 }
                 DVSerial.RowFilter = "ItemId=" + ItemId + " and fstorestageid=" + FStoreStageId + "  and isfstore=" + IsFStore + " and parentid=" + ParentId + "";
                 SerialMaster SM = new SerialMaster(this);
@@ -1148,11 +1154,12 @@ namespace RackStock_DLL
             {
                 if (IsIn)
                 {
+                    // Only rows of the current store or stage and parent go. The filters set here
+                    // stay on the views after removal, until a later call resets them.
+                    string Filter = "itemid=" + pItemId + " and fstorestageid=" + FStoreStageId + " and isfstore=" + IsFStore + " and parentid=" + ParentId;
                     if (DVSerial != null)
                     {
-                        // The filters set here stay on the views after removal, until a later call
-                        // resets them.
-                        DVSerial.RowFilter = "itemid=" + pItemId;
+                        DVSerial.RowFilter = Filter;
                         foreach (DataRowView DRV in DVSerial)
                         {
                             DRV.Delete();
@@ -1160,7 +1167,7 @@ namespace RackStock_DLL
                     }
                     if (DVBatch != null)
                     {
-                        DVBatch.RowFilter = "itemid=" + pItemId;
+                        DVBatch.RowFilter = Filter;
                         foreach (DataRowView DRV in DVBatch)
                         {
                             DRV.Delete();
@@ -1168,7 +1175,7 @@ namespace RackStock_DLL
                     }
                     if (DVStock != null)
                     {
-                        DVStock.RowFilter = "itemid=" + pItemId;
+                        DVStock.RowFilter = Filter;
                         foreach (DataRowView DRV in DVStock)
                         {
                             DRV.Delete();
@@ -1206,10 +1213,11 @@ namespace RackStock_DLL
                 DTIndex.Columns.Add("FromRack", typeof(int));
                 // Incoming rack rows are locked only for an authorized document. Outgoing changes
                 // in DSStock are always locked.
+                // Whole tables are read, whatever item the views are filtered to now.
                 if (IsAuthorized == true)
                 {
-                    if (DVStock != null) DTIndex.Merge(DVStock.ToTable(true, ColumnNames));
-                    if (DVSerial != null) DTIndex.Merge(DVSerial.ToTable(true, ColumnNames));
+                    if (DVStock != null) DTIndex.Merge(new DataView(DVStock.Table).ToTable(true, ColumnNames));
+                    if (DVSerial != null) DTIndex.Merge(new DataView(DVSerial.Table).ToTable(true, ColumnNames));
                 }
                 if (DSStock != null)
                 {
