@@ -42,7 +42,7 @@ namespace RackStock_DLL
             }
             catch (Exception ex)
             {
-                ObjC.WriteLog(ex, "");
+                (ObjC ?? new C_Common(PObjM)).WriteLog(ex, "");
                 throw ex;
             }
         }
@@ -141,8 +141,11 @@ namespace RackStock_DLL
                 if (ObjM.FormId == 34 || ObjM.PreFormId == 34)
                 {
                     // The sum must equal ItemQty exactly. A split of 10 as 6 and 4 passes; 6 and 3
-                    // is refused and the dialog stays open.
-                    if (Convert.ToDecimal(ObjM.DVStock.Table.Compute("sum(InQty)", "ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and predocdetailid=" + ObjM.PreDocDetailId+ " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId)) != ObjM.ItemQty)
+                    // is refused and the dialog stays open. A sum over no rows, or over emptied
+                    // cells only, is DBNull and counts as 0.
+                    Object Obj = ObjM.DVStock.Table.Compute("sum(InQty)", "ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and predocdetailid=" + ObjM.PreDocDetailId+ " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId);
+                    if (Obj == DBNull.Value) { Obj = 0; }
+                    if (Convert.ToDecimal(Obj) != ObjM.ItemQty)
                     {
                         autoLabel_Message.Text = "Total 'InQty' must be equal to 'ItemQty'.";
                         autoLabel2.Visible = true;
@@ -156,7 +159,9 @@ namespace RackStock_DLL
                 }
                 else
                 {
-                    if (Convert.ToDecimal(ObjM.DVStock.Table.Compute("sum(InQty)", "ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId)) != ObjM.ItemQty)
+                    Object Obj = ObjM.DVStock.Table.Compute("sum(InQty)", "ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId);
+                    if (Obj == DBNull.Value) { Obj = 0; }
+                    if (Convert.ToDecimal(Obj) != ObjM.ItemQty)
                     {
                         autoLabel_Message.Text = "Total 'InQty' must be equal to 'ItemQty'.";
                         autoLabel2.Visible = true;

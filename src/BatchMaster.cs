@@ -67,7 +67,7 @@ namespace RackStock_DLL
             }
             catch (Exception ex)
             {
-                ObjC.WriteLog(ex, "");
+                (ObjC ?? new C_Common(PObjM)).WriteLog(ex, "");
                 // "throw ex" resets the stack trace. The log written just before holds the
                 // original one.
                 throw ex;
@@ -315,10 +315,12 @@ namespace RackStock_DLL
                 ObjC.GridConfiguration(ref gridGroupingControl_BatchMast, "UserLotNo,100,0|itemid,0,1|batchid,0,1|ItemName,200,1|BatchNo,100,1|BatchDate,90,1|MFGDate,90,0|ExpiryDate,90,0|CostPrice,80,0|isfstore,0,1|fstorestageid,0,1|itemtype,0,1|itemqty,0,1|InQty,0,1|OutQty,0,1|RejQty,0,1|parentbatchid,0,1|parentid,0,1|,field1,0,1|field2,0,1|field3,0,1|field4,0,1|field5,0,1|field6,0,1|field7,0,1|field8,0,1|field9,0,1|field10,0,1|branchid,0,1|formid,0,1|docid,0,1|docdetailid,0,1|IsModified,50,1", "BatchNo,Count", true, null);
                 ObjC.BindGridDatePicker(ref gridGroupingControl_BatchMast, "BatchDate|MFGDate|ExpiryDate");
                 ObjC.SetSpecification(ref gridGroupingControl_BatchMast, true);
-                // Focuses the UserLotNo cell of the first filtered record. If the bound view has
-                // no rows, indexing element zero throws, and the catch logs and rethrows it from
-                // Load.
-                gridGroupingControl_BatchMast.Table.FilteredRecords[0].SetCurrent("UserLotNo");
+                // Focuses the UserLotNo cell of the first filtered record. A bound view with no
+                // rows opens empty.
+                if (gridGroupingControl_BatchMast.Table.FilteredRecords.Count > 0)
+                {
+                    gridGroupingControl_BatchMast.Table.FilteredRecords[0].SetCurrent("UserLotNo");
+                }
             }
             catch (Exception ex)
             {

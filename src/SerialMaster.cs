@@ -56,7 +56,7 @@ namespace RackStock_DLL
 			}
 			catch(Exception Ex)
 			{
-                ObjC.WriteLog(Ex, "");
+                (ObjC ?? new C_Common(PObjM)).WriteLog(Ex, "");
 				throw Ex;
 			}
 		}
@@ -201,11 +201,11 @@ namespace RackStock_DLL
                     default:
                         // Outside update mode, a row with a user serial number may hold only one
                         // unit. Example: entering a serial on a row with InQty 3 resets it to 1. A
-                        // row with InQty 1 or less, or with no serial, is left alone.
+                        // row with an empty InQty, InQty 1 or less, or no serial, is left alone.
                         if (!ObjM.IsUpdateMode && (ColName == "InQty" || ColName == "UserSerialNo"))
                         {
                             if (e.Record.GetValue("UserSerialNo") == null) { }
-                            else if (Convert.ToDecimal(e.Record.GetValue("InQty")) <= 1) { }
+                            else if (e.Record.GetValue("InQty") == DBNull.Value || Convert.ToDecimal(e.Record.GetValue("InQty")) <= 1) { }
                             else
                             {
 
@@ -269,9 +269,10 @@ namespace RackStock_DLL
                     }
                     // The InQty sum for the same item, stage and parent filter must equal the
                     // required quantity exactly. Example: ItemQty 5 passes with rows of 2 and 3
-                    // and fails with 2 and 2. An empty match gives DBNull, so the conversion
-                    // throws instead of comparing.
-                    if (Convert.ToDecimal(ObjM.DVSerial.Table.Compute("sum(InQty)", "ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId + "")) != ObjM.ItemQty)
+                    // and fails with 2 and 2. An empty match gives DBNull, which counts as 0.
+                    Object Obj = ObjM.DVSerial.Table.Compute("sum(InQty)", "ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId + "");
+                    if (Obj == DBNull.Value) { Obj = 0; }
+                    if (Convert.ToDecimal(Obj) != ObjM.ItemQty)
                     {
                         autoLabel_Message.Text = "Total 'InQty' must be equal to 'ItemQty'.";
                         autoLabel2.Visible = true;
@@ -328,7 +329,8 @@ namespace RackStock_DLL
             {
                 // KeyPreview is on, so the form sees Ctrl+A before the grid does. Each press flips
                 // the hidden select-all checkbox, and its CheckStateChanged handler does the work.
-                if (e.Control && e.KeyCode == Keys.A)
+                // Only scanned serials have the select column it ticks.
+                if (e.Control && e.KeyCode == Keys.A && ObjM.IsScan)
                 {
                     checkBoxAdv_SelectAll.Checked = !checkBoxAdv_SelectAll.Checked;
                 }
@@ -353,20 +355,19 @@ namespace RackStock_DLL
                         if (checkBoxAdv_SelectAll.Checked)
                         {
 
-                            // Take caps the selection at the required quantity. Example: with
-                            // ItemQty 4 and ten unselected rows, only the first four get isselect,
-                            // quantity 1 and the default rack. Together they sum to 4, which the
-                            // apply check expects.
-                            ObjM.DVSerial.Table.Select("ItemId=" + ObjM.ItemId + " and (isselect=false or InQty=0)").Take(Convert.ToInt32(ObjM.ItemQty)).ToList().ForEach(r => { r["isselect"] = true; r["InQty"] = 1; r["ItemQty"] = 1; r["FromRack"] = ObjM.DefaultRackF; });
+                            // Take caps the selection at what the required quantity still lacks.
+                            // Example: with ItemQty 4, one row already ticked and ten unselected
+                            // rows, only the first three get isselect, quantity 1 and the default
+                            // rack. Together they sum to 4, which the apply check expects.
+                            ObjM.DVSerial.Table.Select("ItemId=" + ObjM.ItemId + " and (isselect=false or InQty=0)").Take(Convert.ToInt32(ObjM.ItemQty) - ObjM.DVSerial.Table.Select("ItemId=" + ObjM.ItemId + " and isselect=true and InQty>0").Length).ToList().ForEach(r => { r["isselect"] = true; r["InQty"] = 1; r["ItemQty"] = 1; r["FromRack"] = ObjM.DefaultRackF; });
                             ObjM.DVSerial.Table.AcceptChanges();
 
                         }
                         else
                         {
-                            // The clear is capped at ItemQty rows in the same way. Rack values are
-                            // left as they are, and apply clears them for unselected rows in form
-                            // 626.
-                            ObjM.DVSerial.Table.Select("ItemId=" + ObjM.ItemId + " and (isselect=true or InQty>0)").Take(Convert.ToInt32(ObjM.ItemQty)).ToList().ForEach(r => { r["isselect"] = false; r["ItemQty"] = 0; r["InQty"] = 0; });
+                            // The clear takes every selected row. Rack values are left as they
+                            // are, and apply clears them for unselected rows in form 626.
+                            ObjM.DVSerial.Table.Select("ItemId=" + ObjM.ItemId + " and (isselect=true or InQty>0)").ToList().ForEach(r => { r["isselect"] = false; r["ItemQty"] = 0; r["InQty"] = 0; });
                             ObjM.DVSerial.Table.AcceptChanges();
                         }
                         break;

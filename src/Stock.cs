@@ -35,7 +35,7 @@ namespace RackStock_DLL
             }
             catch (Exception Ex)
             {
-                ObjC.WriteLog(Ex, "");
+                (ObjC ?? new C_Common(PObjM)).WriteLog(Ex, "");
                 throw Ex;
             }
         }
@@ -313,6 +313,7 @@ namespace RackStock_DLL
             }
             catch (Exception Ex)
             {
+                ObjC.WriteLog(Ex, "");
             }
 
         }
@@ -477,9 +478,9 @@ namespace RackStock_DLL
                         }
                         else
                         {
-                            // Clears at most ItemQty rows that currently have a quantity.
+                            // Clears every row that currently has a quantity.
                             ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Select("ItemId=" + ObjM.ItemId + " and (OutQty>0)").
-                             Take(Convert.ToInt32(ObjM.ItemQty)).ToList().
+                             ToList().
                                     ForEach(r => { r["OutQty"] = 0; r["ToRack"] = 0; });
                         }
                         break;
@@ -526,11 +527,11 @@ namespace RackStock_DLL
                         }
                         else
                         {
-                            // Only IsConsumed and ToRack are cleared here, on at most ItemQty
-                            // selected rows.
+                            // IsConsumed, OutQty and ToRack are cleared on every selected row, as
+                            // unticking one serial does.
                             ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Select("ItemId=" + ObjM.ItemId + " and (IsConsumed=true or OutQty>0)").
-                             Take(Convert.ToInt32(ObjM.ItemQty)).ToList().
-                            ForEach(r => { r["IsConsumed"] = false; r["ToRack"] = 0; });
+                             ToList().
+                            ForEach(r => { r["IsConsumed"] = false; r["OutQty"] = 0; r["ToRack"] = 0; });
                         }
                         break;
                     case 2:

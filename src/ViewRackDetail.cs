@@ -16,7 +16,7 @@ namespace RackStock_DLL
                 ObjC = new C_Common(PObjM);
                 autoLabel_1.Text = "Rack/Batch/Serial details of selected document.";
             }
-            catch (Exception Ex){ObjC.WriteLog(Ex,""); throw Ex;}
+            catch (Exception Ex){(ObjC ?? new C_Common(PObjM)).WriteLog(Ex,""); throw Ex;}
         }
         private void Rack_Load(object sender, EventArgs e)
         {
