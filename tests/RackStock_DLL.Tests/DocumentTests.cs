@@ -140,6 +140,24 @@ namespace RackStock_DLL.Tests
             Tran.Commit();
             Con.Close();
             Assert.True((bool)Db.Scalar(TryLock));
+
+            // An authorized receipt locks the racks of each of its items, not only of the last one.
+            int Other = Db.Item();
+            Db.Receive(Other, Store, Racks, 2);
+            C_Main In = Db.Document();
+            In.IsAuthorized = true;
+            using (new User(Screen.Apply, Screen.Apply))
+            {
+                Assert.True(In.ShowPopupIn(Item, 1, false, false, true, Store, false));
+                Assert.True(In.ShowPopupIn(Other, 1, false, false, true, Store, false));
+            }
+            Con = new PgSqlConnection(Db.ConStr);
+            Con.Open();
+            Tran = Con.BeginTransaction();
+            Assert.True(In.AdvisoryLock(ref Con, ref Tran));
+            Assert.False((bool)Db.Scalar(TryLock));
+            Tran.Commit();
+            Con.Close();
         });
 
         [Fact]
@@ -161,6 +179,19 @@ namespace RackStock_DLL.Tests
             string Text = File.ReadAllText(Path.Combine(Dir, "Log_" + C_Main.CurrDate + ".txt"));
             Assert.Contains("not a date", Text);
             Assert.True(Db.Id("SELECT count(*) FROM log.comn_log WHERE log LIKE '%not a date%'") > 0);
+
+            // A database that can't be reached can't take the log either; the failure still comes back.
+            C_Main.PGConStr = Db.ConStr.Replace("Database=rackstock", "Database=missing");
+            C_Main.DBLogFlag = true;
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => new C_Main());
+            }
+            finally
+            {
+                C_Main.DBLogFlag = false;
+                C_Main.PGConStr = Db.ConStr;
+            }
         });
 
         [Fact]

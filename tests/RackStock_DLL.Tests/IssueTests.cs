@@ -186,6 +186,16 @@ namespace RackStock_DLL.Tests
             Assert.True(M.RemoveItem(Item, false, true));
             Assert.False(Db.Save((c, t) => M.SaveStockOut(1, Item, 2, ref c, ref t, 0)));
             Assert.Equal(4m, Db.Stock(Item, Racks[0]));
+
+            // A receipt cancelled under another parent leaves the item's rows of the first parent.
+            C_Main In = Db.Document();
+            In.ParentId = 1;
+            using (new User(Screen.Apply)) Assert.True(In.ShowPopupIn(Item, 3, false, false, true, Store, false));
+            In.ParentId = 2;
+            using (new User()) Assert.False(In.ShowPopupIn(Item, 5, false, false, true, Store, false));
+            In.ParentId = 1;
+            Assert.True(Db.Save((c, t) => In.SaveStockIn(1, Item, ref c, ref t)));
+            Assert.Equal(7m, Db.Stock(Item, Racks[0]));
         });
     }
 }

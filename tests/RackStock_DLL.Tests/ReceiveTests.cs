@@ -43,6 +43,11 @@ namespace RackStock_DLL.Tests
                 Assert.Equal(1, Screen.Rows(f));
                 Assert.Equal(10m, Convert.ToDecimal(M.DVStock[0]["InQty"]));
                 Assert.Equal(Racks[0], Convert.ToInt32(M.DVStock[0]["FromRack"]));
+                Screen.Set(f, 0, "InQty", DBNull.Value);
+                Screen.Set(f, 0, "FromRack", DBNull.Value);
+                Screen.Apply(f);
+                Assert.Equal("Total 'InQty' must be equal to 'ItemQty'.", Screen.Message(f));
+                Screen.Set(f, 0, "FromRack", Racks[0]);
                 Screen.Set(f, 0, "InQty", 6m);
                 Screen.Apply(f);
                 Assert.Equal("Total 'InQty' must be equal to 'ItemQty'.", Screen.Message(f));
@@ -148,6 +153,14 @@ namespace RackStock_DLL.Tests
             Assert.True(Db.Save((c, t) => B.SaveStockIn(1, Item, ref c, ref t)));
             Assert.Equal(2, Db.Id("SELECT count(*) FROM comn_batchmaster WHERE itemid=" + Item));
             Assert.Equal(5m, Db.Stock(Item, Racks[0], First));
+
+            C_Main None = Db.Document();
+            None.IsExistingBatch = None.IsOnlyBatch = true;
+            None.PreDocId = Db.NewDocId();
+            None.PreFormId = 20;
+            U = new User(f => Assert.Equal(0, Screen.Rows(f)));
+            using (U) Assert.False(None.ShowPopupIn(Item, 5, true, false, true, Store, false));
+            Assert.Equal(1, U.Dialogs);
         });
 
         [Fact]
@@ -174,6 +187,33 @@ namespace RackStock_DLL.Tests
                     M.ShowPopupIn(Item, 5, true, false, true, Store, false);
                 Assert.Equal(new[] { Case.Expected }, Offered);
             }
+
+            // A second item's existing batches join the cached batch table under this line.
+            int A = Db.Item(), B = Db.Item();
+            Db.Scalar(Insert + "(1,34," + Db.NewDocId() + ",1," + A + ",'1',1," + Mrn + ",3)");
+            int BatchB = Db.Id(Insert + "(1,34," + Db.NewDocId() + ",1," + B + ",'1',1," + Mrn + ",3) RETURNING batchid");
+            C_Main Two = Db.Document(34);
+            Two.PreDocId = Mrn;
+            Two.PreDocDetailId = 3;
+            Two.PreFormId = 34;
+            using (new User(f =>
+            {
+                Screen.Set(f, 0, "InQty", DBNull.Value);
+                Screen.Set(f, 0, "FromRack", DBNull.Value);
+                Screen.Apply(f);
+                Assert.Equal("Total 'InQty' must be equal to 'ItemQty'.", Screen.Message(f));
+                Screen.Set(f, 0, "InQty", 5m);
+                Screen.Set(f, 0, "FromRack", Racks[0]);
+                Screen.Apply(f);
+            }, Screen.Apply))
+                foreach (int Line in new[] { A, B })
+                {
+                    Two.IsExistingBatch = true;
+                    Assert.True(Two.ShowPopupIn(Line, 5, true, false, true, Store, false));
+                }
+            Two.IsExistingBatch = true;
+            Assert.True(Db.Save((c, t) => Two.SaveStockIn(2, B, ref c, ref t)));
+            Assert.Equal(5m, Db.Stock(B, Racks[0], BatchB));
         });
 
         [Fact]

@@ -23,6 +23,13 @@ namespace RackStock_DLL.Tests
             C_Main M = Db.Document();
             using (new User(f =>
             {
+                Screen.Set(f, 0, "InQty", DBNull.Value);
+                Screen.Set(f, 0, "FromRack", DBNull.Value);
+                Screen.Apply(f);
+                Assert.Equal("Total 'InQty' must be equal to 'ItemQty'.", Screen.Message(f));
+                Screen.Key(f, Keys.Control | Keys.A);
+                Screen.Set(f, 0, "InQty", 5m);
+                Screen.Set(f, 0, "FromRack", Racks[0]);
                 Screen.Set(f, 0, "UserSerialNo", "SN-A");
                 Assert.Equal(1m, Convert.ToDecimal(M.DVSerial[0]["InQty"]));
                 Assert.Equal("If user serial number there,InQty must be 1!", Screen.Message(f));
@@ -58,6 +65,18 @@ namespace RackStock_DLL.Tests
             int Batch = Db.Id("SELECT batchid FROM comn_batchmaster WHERE docid=" + M.DocId);
             Assert.Equal(new[] { Batch, Batch }, Serials(Item).Rows.Cast<DataRow>().Select(r => (int)r["batchid"]));
             Assert.Equal(2m, Db.Stock(Item, Racks[0], Batch));
+
+            // After a new item, one whose next batch is numbered 2: its serials take its own batch.
+            int Second = Db.Item();
+            Db.ReceiveSerials(Second, Store, Racks, true, 1);
+            C_Main Both = Db.Document();
+            using (new User(Screen.Apply, Screen.Apply, Screen.Apply, Screen.Apply))
+            {
+                Assert.True(Both.ShowPopupIn(Db.Item(), 1, true, true, true, Store, false));
+                Assert.True(Both.ShowPopupIn(Second, 1, true, true, true, Store, false));
+            }
+            Assert.True(Db.Save((c, t) => Both.SaveStockIn(2, Second, ref c, ref t)));
+            Assert.Equal(Db.Id("SELECT batchid FROM comn_batchmaster WHERE docid=" + Both.DocId), Db.Id("SELECT batchid FROM comn_serialmaster WHERE docid=" + Both.DocId));
         });
 
         [Fact]
@@ -77,11 +96,13 @@ namespace RackStock_DLL.Tests
             M.IsScan = true;
             M.PreDocId = Mrn;
             M.Challan_Type_ID = 8;
+            using (new User()) Assert.False(M.ShowPopupIn(Item, 2, false, true, true, Store, false));
             string[] Selected = null;
             using (new User(f =>
             {
                 Assert.Equal(4, Screen.Rows(f));
                 Assert.Equal(new DateTime(2020, 1, 2), Convert.ToDateTime(M.DVSerial.Table.Select("SerialNo='SC-1'")[0]["MFGDate"]));
+                Screen.Set(f, 3, "isselect", true);
                 Screen.Key(f, Keys.Control | Keys.A);
                 Selected = M.DVSerial.Table.Select("isselect=true").Select(r => r["SerialNo"].ToString()).OrderBy(x => x).ToArray();
                 Assert.Equal(2, Selected.Length);
@@ -107,6 +128,9 @@ namespace RackStock_DLL.Tests
             using (new User(f =>
             {
                 Assert.Equal(4, Screen.Rows(f));
+                Screen.Key(f, Keys.Control | Keys.A);
+                Assert.Empty(M.DSStock.Tables["Item" + Item + "_0"].Select("OutQty>0"));
+                Screen.Key(f, Keys.Control | Keys.A);
                 Screen.Apply(f);
             }))
                 Assert.True(M.ShowPopupOut(Item, 2, false, true, 1, true, Store, false, 0, 0, false));
