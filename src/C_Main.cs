@@ -1211,9 +1211,9 @@ namespace RackStock_DLL
                 DataTable DTIndex = new DataTable();
                 DTIndex.Columns.Add("itemid", typeof(int));
                 DTIndex.Columns.Add("FromRack", typeof(int));
-                // Incoming rack rows are locked only for an authorized document. Outgoing changes
-                // in DSStock are always locked.
-                // Whole tables are read, whatever item the views are filtered to now.
+                // Incoming rack rows are locked only for an authorized document, from the whole
+                // tables, whatever item the views are filtered to now. Outgoing changes in DSStock
+                // are always locked.
                 if (IsAuthorized == true)
                 {
                     if (DVStock != null) DTIndex.Merge(new DataView(DVStock.Table).ToTable(true, ColumnNames));
