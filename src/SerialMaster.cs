@@ -323,7 +323,7 @@ namespace RackStock_DLL
             }
         }
 
-        private void Stock_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void SerialMaster_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             try
             {
@@ -648,7 +648,7 @@ namespace RackStock_DLL
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Rack Serial Master";
             this.Load += new System.EventHandler(this.SerialMaster_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Stock_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SerialMaster_KeyDown);
             ((System.ComponentModel.ISupportInitialize)(this.gradientPanel_Top)).EndInit();
             this.gradientPanel_Top.ResumeLayout(false);
             this.gradientPanel_Top.PerformLayout();

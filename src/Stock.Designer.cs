@@ -205,8 +205,8 @@ namespace RackStock_DLL
             this.gridGroupingControl_Stock.TopLevelGroupOptions.ShowAddNewRecordBeforeDetails = false;
             this.gridGroupingControl_Stock.UseRightToLeftCompatibleTextBox = true;
             this.gridGroupingControl_Stock.VersionInfo = "11.3040.0.30";
-            this.gridGroupingControl_Stock.RecordValueChanged += new Syncfusion.Grouping.RecordValueChangedEventHandler(this.gridGroupingControl_Rack_RecordValueChanged);
-            this.gridGroupingControl_Stock.TableControlCurrentCellKeyDown += new Syncfusion.Windows.Forms.Grid.Grouping.GridTableControlKeyEventHandler(this.gridGroupingControl_Rack_TableControlCurrentCellKeyDown);
+            this.gridGroupingControl_Stock.RecordValueChanged += new Syncfusion.Grouping.RecordValueChangedEventHandler(this.gridGroupingControl_Stock_RecordValueChanged);
+            this.gridGroupingControl_Stock.TableControlCurrentCellKeyDown += new Syncfusion.Windows.Forms.Grid.Grouping.GridTableControlKeyEventHandler(this.gridGroupingControl_Stock_TableControlCurrentCellKeyDown);
             // 
             // Stock
             // 
@@ -226,7 +226,7 @@ namespace RackStock_DLL
             this.ShowIcon = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Rack Stock Outward";
-            this.Load += new System.EventHandler(this.Rack_Load);
+            this.Load += new System.EventHandler(this.Stock_Load);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Stock_KeyDown);
             ((System.ComponentModel.ISupportInitialize)(this.gradientPanel_Top)).EndInit();
             this.gradientPanel_Top.ResumeLayout(false);

@@ -41,7 +41,7 @@ namespace RackStock_DLL
         }
 
         //Form Load
-        private void Rack_Load(object sender, EventArgs e)
+        private void Stock_Load(object sender, EventArgs e)
         {
             try
             {
@@ -130,7 +130,7 @@ namespace RackStock_DLL
                     // In a rack transfer, the AddRow column becomes a button that adds a copy row
                     // for the same rack and batch.
                     this.gridGroupingControl_Stock.TableDescriptor.Columns["AddRow"].Appearance.AnyRecordFieldCell.CellType = GridCellTypeName.PushButton;
-                    this.gridGroupingControl_Stock.TableControlPushButtonClick += new GridTableControlCellPushButtonClickEventHandler(GridGroupingControl1_TableControlPushButtonClick);
+                    this.gridGroupingControl_Stock.TableControlPushButtonClick += new GridTableControlCellPushButtonClickEventHandler(gridGroupingControl_Stock_TableControlPushButtonClick);
                     ObjC.GridConfiguration(ref gridGroupingControl_Stock, "Add New,150,0", null, false);
                     ObjC.GridConfiguration(ref gridGroupingControl_Stock, "IsNew,0,0", null, false);
                     ObjC.GridConfiguration(ref gridGroupingControl_Stock, "SequenceNo,0,0", null, false);
@@ -150,7 +150,7 @@ namespace RackStock_DLL
         #region "Events"
 
         //RackWise Stock Qty Change
-        private void gridGroupingControl_Rack_RecordValueChanged(object sender, RecordValueChangedEventArgs e)
+        private void gridGroupingControl_Stock_RecordValueChanged(object sender, RecordValueChangedEventArgs e)
         {
             try
             {
@@ -269,7 +269,7 @@ namespace RackStock_DLL
         }
 
         //Delete added rows
-        private void gridGroupingControl_Rack_TableControlCurrentCellKeyDown(object sender, GridTableControlKeyEventArgs e)
+        private void gridGroupingControl_Stock_TableControlCurrentCellKeyDown(object sender, GridTableControlKeyEventArgs e)
         {
             try
             {
@@ -570,7 +570,7 @@ namespace RackStock_DLL
         /// It gets OutQty 0, the default ToRack and IsNew true. Its SequenceNo comes from the
         /// auto-increment set up on load.
         /// </summary>
-        private void GridGroupingControl1_TableControlPushButtonClick(object sender, GridTableControlCellPushButtonClickEventArgs e)
+        private void gridGroupingControl_Stock_TableControlPushButtonClick(object sender, GridTableControlCellPushButtonClickEventArgs e)
         {
             GridTableCellStyleInfo gs = gridGroupingControl_Stock.TableControl.GetTableViewStyleInfo(e.Inner.RowIndex, e.Inner.ColIndex);
             GridTableCellStyleInfoIdentity identity = gs.CellIdentity as GridTableCellStyleInfoIdentity;

@@ -173,7 +173,7 @@ namespace RackStock_DLL
             this.ShowIcon = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "View Rack(Batch/Serial) Detail";
-            this.Load += new System.EventHandler(this.Rack_Load);
+            this.Load += new System.EventHandler(this.ViewRackDetail_Load);
             ((System.ComponentModel.ISupportInitialize)(this.gradientPanel_Top)).EndInit();
             this.gradientPanel_Top.ResumeLayout(false);
             this.gradientPanel_Top.PerformLayout();

@@ -18,7 +18,7 @@ namespace RackStock_DLL
             }
             catch (Exception Ex){(ObjC ?? new C_Common(PObjM)).WriteLog(Ex,""); throw Ex;}
         }
-        private void Rack_Load(object sender, EventArgs e)
+        private void ViewRackDetail_Load(object sender, EventArgs e)
         {
             try
             {
