@@ -434,7 +434,7 @@ namespace RackStock_DLL
 
         #endregion
 
-        #region Declartion
+        #region Declaration
 
         private Syncfusion.Windows.Forms.Tools.GradientPanel gradientPanel_Top;
         private Syncfusion.Windows.Forms.Tools.GradientPanel gradientPanel_Bottom;

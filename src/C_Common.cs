@@ -219,7 +219,7 @@ namespace RackStock_DLL
         }
         #endregion PgSqlCommand
 
-        #region Using Transcation
+        #region Using Transaction
         public bool PgScript(string StrScript, ref PgSqlConnection PgCon2, ref PgSqlTransaction PgTran2)
         {
             try
@@ -411,7 +411,7 @@ namespace RackStock_DLL
         #endregion Get Data
 
         #region Grid Artifacts
-        public void BindGridCombo(ref GridGroupingControl ObjGrd, string ColName, DataView DV, string DisplayMemp, string ValueMemp)
+        public void BindGridCombo(ref GridGroupingControl ObjGrd, string ColName, DataView DV, string DisplayMember, string ValueMember)
         {
             try
             {
@@ -420,8 +420,8 @@ namespace RackStock_DLL
                 Info.TextAlign = GridTextAlign.Left;
                 Info.HorizontalAlignment = GridHorizontalAlignment.General;
                 Info.DataSource = DV;
-                Info.DisplayMember = DisplayMemp;
-                Info.ValueMember = ValueMemp;
+                Info.DisplayMember = DisplayMember;
+                Info.ValueMember = ValueMember;
                 Info.DropDownStyle = GridDropDownStyle.Exclusive;
             }
             catch (Exception ex)

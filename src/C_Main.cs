@@ -17,7 +17,7 @@ namespace RackStock_DLL
     /// </summary>
     public class C_Main
     {
-        #region ventilators 
+        #region Variables
         string _DocDate;
         DataView _DVBatch;
         DataView _DVRack;
@@ -65,7 +65,7 @@ namespace RackStock_DLL
         DataTable _DTSerialId;
         DataView _DVSavedBatch;
         DataView _DVSavedSerial;
-        bool _IsSowSavedBatch, _IsShowSavedSerial;
+        bool _IsShowSavedBatch, _IsShowSavedSerial;
         bool _IsUpdateMode;
 
 
@@ -111,7 +111,7 @@ namespace RackStock_DLL
         public DataTable DTSerialId { get { return _DTSerialId; } set { _DTSerialId = value; } }
         public DataView DVSavedBatch { get { return _DVSavedBatch; } set { _DVSavedBatch = value; } }
         public DataView DVSavedSerial { get { return _DVSavedSerial; } set { _DVSavedSerial = value; } }
-        public bool IsShowSavedBatch { get { return _IsSowSavedBatch; } set { _IsSowSavedBatch = value; } }
+        public bool IsShowSavedBatch { get { return _IsShowSavedBatch; } set { _IsShowSavedBatch = value; } }
         public bool IsShowSavedSerial { get { return _IsShowSavedSerial; } set { _IsShowSavedSerial = value; } }
         public bool IsUpdateMode { get { return _IsUpdateMode; } set { _IsUpdateMode = value; } }
         #endregion
@@ -583,12 +583,12 @@ namespace RackStock_DLL
                         // The list starts with "0" so that NOT IN always has a value. Every
                         // serialid still loaded is added; rows deleted by a cancelled popup are
                         // skipped, so their serials can be fetched again.
-                        string Serailid = "0";
+                        string SerialIds = "0";
                         foreach (DataRow DR in DVSerial.Table.Rows)
                         {
                             if (DR.RowState != DataRowState.Deleted)
                             {
-                                Serailid = Serailid + "," + DR["serialid"].ToString();
+                                SerialIds = SerialIds + "," + DR["serialid"].ToString();
                             }
                         }
                         DVSerial.RowFilter = "ItemId=" + ItemId + " and fstorestageid=" + FStoreStageId + " and isfstore=" + IsFStore + " and parentid=" + ParentId + "";
@@ -614,7 +614,7 @@ namespace RackStock_DLL
                            + "tempserial.serialdetailid as serialid from pur_inwardchallantempserialdetail tempserial "
                            + "inner join pur_inwardchallandetail icd on icd.inwardchallanid=tempserial.inwardchallanid and icd.inwardchallandetailid=tempserial.inwardchallandetailid "
                            + "inner join pur_mrndetail mrnd on mrnd.inwardchallandetailid=icd.inwardchallandetailid and mrnd.mrnid=" + PreDocId + " and mrnd.itemid=" + ItemId + " "
-                           + "left join comn_serialmaster psm on psm.serialid=tempserial.serialid where tempserial.serialdetailid not in (" + Serailid + "); ");
+                           + "left join comn_serialmaster psm on psm.serialid=tempserial.serialid where tempserial.serialdetailid not in (" + SerialIds + "); ");
                             }
                             else
                             {
@@ -626,7 +626,7 @@ namespace RackStock_DLL
                            + "NULL field1,NULL field2,NULL field3,NULL field4,NULL field5,NULL field6,NULL field7,NULL field8,NULL field9,NULL field10,"
                            + "tempserial.serialdetailid as serialid from pur_inwardchallantempserialdetail tempserial "
                            + "inner join pur_inwardchallandetail icd on icd.inwardchallanid=tempserial.inwardchallanid and icd.inwardchallandetailid=tempserial.inwardchallandetailid "
-                           + "inner join pur_mrndetail mrnd on mrnd.inwardchallandetailid=icd.inwardchallandetailid and mrnd.mrnid=" + PreDocId + " and mrnd.itemid=" + ItemId + " where tempserial.serialdetailid not in (" + Serailid + "); ");
+                           + "inner join pur_mrndetail mrnd on mrnd.inwardchallandetailid=icd.inwardchallandetailid and mrnd.mrnid=" + PreDocId + " and mrnd.itemid=" + ItemId + " where tempserial.serialdetailid not in (" + SerialIds + "); ");
                             }
                             foreach (DataRow DRS in DTEx.Rows)
                             {

@@ -125,11 +125,11 @@ namespace RackStock_DLL
                 // quantity, rows with a rack, and rows with both. They agree only when every row
                 // with InQty>0 has a rack and no rack is set on a row without a quantity. Example:
                 // rows (5, rack 2) and (0, rack 3) give 1, 2, 1, so the apply is refused.
-                int ssa1 = Convert.ToInt32(ObjM.DVStock.Table.Compute("Count(InQty)", "InQty>0 and ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId));
-                int ssa2 = Convert.ToInt32(ObjM.DVStock.Table.Compute("Count(InQty)", "FromRack>0 and ItemId=" + ObjM.ItemId + " and IsFStore=" + ObjM.IsFStore + " and FStoreStageId=" + ObjM.FStoreStageId + " and parentid=" + ObjM.ParentId));
-                int ssa3 = Convert.ToInt32(ObjM.DVStock.Table.Compute("Count(InQty)", "InQty>0 and FromRack>0 and ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId));
+                int QtyCount = Convert.ToInt32(ObjM.DVStock.Table.Compute("Count(InQty)", "InQty>0 and ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId));
+                int RackCount = Convert.ToInt32(ObjM.DVStock.Table.Compute("Count(InQty)", "FromRack>0 and ItemId=" + ObjM.ItemId + " and IsFStore=" + ObjM.IsFStore + " and FStoreStageId=" + ObjM.FStoreStageId + " and parentid=" + ObjM.ParentId));
+                int QtyRackCount = Convert.ToInt32(ObjM.DVStock.Table.Compute("Count(InQty)", "InQty>0 and FromRack>0 and ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and isfstore=" + ObjM.IsFStore + " and parentid=" + ObjM.ParentId));
 
-                if (ssa1 != ssa2 || ssa1 != ssa3 || ssa2 != ssa3)
+                if (QtyCount != RackCount || QtyCount != QtyRackCount || RackCount != QtyRackCount)
                 {
                     autoLabel_Message.Text = "'FromRack' must be selected only if 'InQty'>0 !";
                     autoLabel2.Visible = true;

@@ -340,9 +340,8 @@ namespace RackStock_DLL
                             // Takes the distinct FromRack, batch and ToRack combinations. If there
                             // are fewer combinations than rows, two rows move the same batch
                             // between the same racks, and Apply is refused.
-                            DataTable dv = ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].DefaultView.ToTable(true, "FromRack", "batchid", "ToRack");
-                            int dvcount = dv.Rows.Count;
-                            if (dvcount != ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Rows.Count)
+                            DataTable DTDistinct = ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].DefaultView.ToTable(true, "FromRack", "batchid", "ToRack");
+                            if (DTDistinct.Rows.Count != ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Rows.Count)
                             {
                                 autoLabel_Message.Text = "'FromRack',BatchNo and 'ToRack' Repeated !";
                                 autoLabel2.Visible = true;
@@ -444,7 +443,7 @@ namespace RackStock_DLL
         {
             try
             {
-                decimal Su, z; int Count;
+                decimal RemainingQty, RowStock; int Count;
                 switch (ObjM.ItemType) //Validating Outqty with ItemQty Requirement
                 {
                     case 1:
@@ -454,24 +453,24 @@ namespace RackStock_DLL
                             // ItemQty 7 and stocks 4 and 5, the first row gets 4 and the second
                             // gets 3. Rows after the one that completes the quantity stay
                             // untouched.
-                            Su = ObjM.ItemQty;
+                            RemainingQty = ObjM.ItemQty;
                             foreach (DataRow r in ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Rows)
                             {
                                 // ToRack is set on each row visited, including the row that
                                 // completes the quantity.
                                 r["ToRack"] = this.ObjM.DefaultRackT;
-                                z = Convert.ToDecimal(r["Stock"]);
-                                if (Su <= z)
+                                RowStock = Convert.ToDecimal(r["Stock"]);
+                                if (RemainingQty <= RowStock)
                                 {
-                                    r["OutQty"] = Su;
+                                    r["OutQty"] = RemainingQty;
                                     break;
                                 }
                                 else
                                 {
-                                    if (Su > z)
+                                    if (RemainingQty > RowStock)
                                     {
-                                        r["OutQty"] = z;
-                                        Su -= z;
+                                        r["OutQty"] = RowStock;
+                                        RemainingQty -= RowStock;
                                     }
                                 }
                             }
@@ -501,10 +500,10 @@ namespace RackStock_DLL
                                         break;
                                     }
                                     decimal BatchStock = Convert.ToDecimal(ObjM.DSStock.Tables["Batch" + ObjM.ItemId + "_" + ObjM.ParentId].Compute("Sum(stock)", "rackid=" + Convert.ToInt32(r["FromRack"]) + " and batchid=" + Convert.ToInt32(r["batchid"]) + " and ItemId=" + ObjM.ItemId));
-                                    decimal Con = Convert.ToInt32(ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Compute("Count(IsConsumed)", "[FromRack]=" + Convert.ToInt32(r["FromRack"]) + " and batchid=" + Convert.ToInt32(r["batchid"]) + " and IsConsumed=true and ItemId=" + ObjM.ItemId));
+                                    decimal ConsumedCount = Convert.ToInt32(ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Compute("Count(IsConsumed)", "[FromRack]=" + Convert.ToInt32(r["FromRack"]) + " and batchid=" + Convert.ToInt32(r["batchid"]) + " and IsConsumed=true and ItemId=" + ObjM.ItemId));
                                     // Skips a serial when consuming one more would exceed the
                                     // batch stock for its rack.
-                                    if (BatchStock < (Con + 1))
+                                    if (BatchStock < (ConsumedCount + 1))
                                     {
                                         continue;
                                     }
