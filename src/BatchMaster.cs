@@ -344,7 +344,7 @@ namespace RackStock_DLL
                         {
                             // An emptied date cell falls back to the document date, so saved
                             // batches never carry a null date.
-                            if (System.Convert.IsDBNull(e.Record.GetValue(e.Column)))
+                            if (Convert.IsDBNull(e.Record.GetValue(e.Column)))
                             {
                                 e.Record.SetValue(e.Column, ObjM.DocDate);
                                 autoLabel_Message.Text = "Default Date Applied!";
@@ -357,7 +357,7 @@ namespace RackStock_DLL
                         {
                             // A null or negative price resets to 0. A non-numeric value makes
                             // Convert.ToDecimal throw, and the catch rethrows it.
-                            if (System.Convert.IsDBNull(e.Record.GetValue(e.Column)) || Convert.ToDecimal(e.Record.GetValue(e.Column)) < 0)
+                            if (Convert.IsDBNull(e.Record.GetValue(e.Column)) || Convert.ToDecimal(e.Record.GetValue(e.Column)) < 0)
                             {
                                 e.Record.SetValue(e.Column, 0);
                                 autoLabel_Message.Text = "Default Value Applied!";
@@ -398,8 +398,7 @@ namespace RackStock_DLL
                 else
                 {
                     // Copy batch no into lot no if not given.
-                    var lstSelected = ObjM.DVBatch.Table.Select("UserLotNo is null and itemid=" + ObjM.ItemId + " and parentid=" + ObjM.ParentId).ToList();
-                    lstSelected.ForEach(r => r["UserLotNo"] = r["BatchNo"]);
+                    ObjM.DVBatch.Table.Select("UserLotNo is null and itemid=" + ObjM.ItemId + " and parentid=" + ObjM.ParentId).ToList().ForEach(r => r["UserLotNo"] = r["BatchNo"]);
                     ObjM.DVBatch.Table.AcceptChanges();
                 }
 
@@ -459,9 +458,9 @@ namespace RackStock_DLL
 
         protected override void Dispose(bool disposing)
         {
-            if ((disposing))
+            if (disposing)
             {
-                if ((components != null))
+                if (components != null)
                 {
                     components.Dispose();
                 }

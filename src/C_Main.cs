@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Devart.Data.PostgreSql;
 using Newtonsoft.Json;
-using RackStock_DLL;
 
 
 namespace RackStock_DLL
@@ -365,7 +364,7 @@ namespace RackStock_DLL
                     {
                         if (IsExistingBatch)
                         {
-                            DataTable DTEx = new DataTable();
+                            DataTable DTEx;
                             if (PreFormId == 34)
                             {
                                 if ((Convert.ToInt32(ObjC.PgScaler("select count(*) from pur_inspectionaftermrn where mrnid=" + PreDocId + " "))) > 0)
@@ -438,7 +437,7 @@ namespace RackStock_DLL
                         {
                             if (IsScan && IsSerial)
                             {
-                                DataTable DTEx = new DataTable();
+                                DataTable DTEx;
                                 if (Challan_Type_ID == 8)
                                 {
                                     DTEx = ObjC.GetDetDT("select " + IsFStore + " as IsFStore," + FStoreStageId + " as FStoreStageId"
@@ -510,7 +509,7 @@ namespace RackStock_DLL
                 }
                 // Only a Yes result from the dialog counts as confirmation. Any other result makes
                 // the caller skip the rack or serial step.
-                if (res == DialogResult.Yes) { return true; } else { return false; };
+                return res == DialogResult.Yes;
             }
             catch (Exception Ex)
             {
@@ -596,7 +595,7 @@ namespace RackStock_DLL
                         // this context are not added twice.
                         if (!(DVSerial.Count > 0))
                         {
-                            DataTable DTEx = new DataTable();
+                            DataTable DTEx;
                             int BatchId = 0;
                             if (IsBatch)
                             {
@@ -869,12 +868,12 @@ namespace RackStock_DLL
                                         if (DVStock != null)
                                         {
                                             DataRow[] DRS = DVStock.Table.Select("ItemId=" + ItemId + " and parentid=" + ParentId + " and batchid=" + DRV["BatchNo"] + "");
-                                            System.Linq.Enumerable.ToList(DRS).ForEach(r => r["BatchId"] = DRV["BatchId"]);
+                                            DRS.ToList().ForEach(r => r["BatchId"] = DRV["BatchId"]);
                                         }
                                         if (DVSerial != null)
                                         {
                                             DataRow[] DRE = DVSerial.Table.Select("ItemId=" + ItemId + " and parentid=" + ParentId + " and batchid=" + DRV["BatchNo"] + "");
-                                            System.Linq.Enumerable.ToList(DRE).ForEach(r => r["BatchId"] = DRV["BatchId"]);
+                                            DRE.ToList().ForEach(r => r["BatchId"] = DRV["BatchId"]);
                                         }
                                     }
                                 }
@@ -1020,14 +1019,12 @@ namespace RackStock_DLL
                 // has at least one row.
                 if ((ItemType == 3 || ItemType == 4) && DTSerialId != null)
                 {
-                    System.Linq.Enumerable.ToList(
-                        DSStock.Tables["Item" + ItemId + "_" + ParentId + ""].Select("IsConsumed=true or OutQty>0")
-                        ).ForEach(r => { r["IsConsumed"] = false; r["OutQty"] = 0; });
+                    DSStock.Tables["Item" + ItemId + "_" + ParentId + ""].Select("IsConsumed=true or OutQty>0")
+                        .ToList().ForEach(r => { r["IsConsumed"] = false; r["OutQty"] = 0; });
                     foreach (DataRow DR in DTSerialId.Rows)
                     {
-                        System.Linq.Enumerable.ToList(
-                            DSStock.Tables["Item" + ItemId + "_" + ParentId + ""].Select("serialid=" + DR["serialid"] + "")
-                            ).ForEach(r => { r["IsConsumed"] = true; r["OutQty"] = 1; });
+                        DSStock.Tables["Item" + ItemId + "_" + ParentId + ""].Select("serialid=" + DR["serialid"] + "")
+                            .ToList().ForEach(r => { r["IsConsumed"] = true; r["OutQty"] = 1; });
                         ItemFlag = true;
                     }
                 }
@@ -1115,11 +1112,10 @@ namespace RackStock_DLL
                             string XStr = "";
                             if (DSStock.Tables["Item" + ItemId + "_" + ParentId + ""] != null)
                             {
-                                DataTable DT = new DataTable();
                                 // Changed consumption flags are included even when OutQty is 0, so
                                 // that un-selecting a serial is saved. CopyToDataTable throws if
                                 // no row matches.
-                                DT = (DSStock.Tables["Item" + ItemId + "_" + ParentId + ""].Select("oldisconsumed<>IsConsumed or OutQty>0")).CopyToDataTable<DataRow>();
+                                DataTable DT = DSStock.Tables["Item" + ItemId + "_" + ParentId + ""].Select("oldisconsumed<>IsConsumed or OutQty>0").CopyToDataTable<DataRow>();
                                 DT.Columns.Remove("ItemName");
                                 DT.Columns.Remove("BatchNo");
                                 DT.Columns.Remove("Stock");
@@ -1214,7 +1210,7 @@ namespace RackStock_DLL
                 // Incoming rack rows are locked only for an authorized document, from the whole
                 // tables, whatever item the views are filtered to now. Outgoing changes in DSStock
                 // are always locked.
-                if (IsAuthorized == true)
+                if (IsAuthorized)
                 {
                     if (DVStock != null) DTIndex.Merge(new DataView(DVStock.Table).ToTable(true, ColumnNames));
                     if (DVSerial != null) DTIndex.Merge(new DataView(DVSerial.Table).ToTable(true, ColumnNames));
@@ -1295,7 +1291,6 @@ namespace RackStock_DLL
                 IsOnlyBatch = false;
                 IsExistingBatch = false;
                 // A fresh DataSet drops every cached stock table.
-                DSStock = null;
                 DSStock = new DataSet();
                 DVBatch = null;
                 DVRack = null;

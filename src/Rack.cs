@@ -1,4 +1,3 @@
-using RackStock_DLL;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using System;

@@ -116,10 +116,7 @@ namespace RackStock_DLL
                     // accesses have something to index.
                     if (ObjM.DVSerial.Count <= 0) { ObjM.DVSerial.Table.Rows.Add(); }
                     
-                    if(ObjM.IsScan)
-                    {
-                    }
-                    else
+                    if (!ObjM.IsScan)
                     {
                         // With no scanning, the first row starts with the whole required quantity,
                         // so a single-row entry already passes the sum check.

@@ -51,10 +51,7 @@ namespace RackStock_DLL
                 {
                     // The AddRow column marks a table that was already prepared on an earlier
                     // opening, so the extra columns are added only once per table.
-                    if (ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Columns.Contains("AddRow"))
-                    {
-                    }
-                    else
+                    if (!ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Columns.Contains("AddRow"))
                     {
                         ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Columns.Add("IsNew", typeof(bool));
                         ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Columns.Add("SequenceNo", typeof(int));
@@ -118,8 +115,7 @@ namespace RackStock_DLL
                 checkBoxAdv_SelectAll.Checked = true;
                 // This step needs at least one visible record. The cursor is placed on OutQty so
                 // typing starts there.
-                Record rec = gridGroupingControl_Stock.Table.FilteredRecords[0];
-                rec.SetCurrent("OutQty");
+                gridGroupingControl_Stock.Table.FilteredRecords[0].SetCurrent("OutQty");
 
                 //RackWise Configuration Start ON Stock Screen
 
@@ -277,24 +273,21 @@ namespace RackStock_DLL
                 // IsNew true are removed, and prefilled rows stay.
                 if (e.Inner.KeyCode == Keys.Delete || e.Inner.KeyCode == Keys.Back)
                 {
-                    int rowindex = gridGroupingControl_Stock.TableControl.CurrentCell.RowIndex;
-                    int coldex = gridGroupingControl_Stock.TableModel.NameToColIndex("SequenceNo");
                     Record currentrecord = e.TableControl.Table.CurrentRecord;
                     e.TableControl.AllowDrop = false;
 
-                    if (!(currentrecord == null))
+                    if (currentrecord != null)
                     {
                         // A SequenceNo of 0 skips both the delete and the message.
                         if (Convert.ToInt32(currentrecord.GetValue("SequenceNo")) != 0)
                         {
-                            if (Convert.ToBoolean(currentrecord.GetValue("IsNew")) == true)
+                            if (Convert.ToBoolean(currentrecord.GetValue("IsNew")))
                             {
                                 string iSequence = Convert.ToInt32(currentrecord.GetValue("SequenceNo")).ToString();
                                 // Sequence numbers are unique within the table, so this normally
                                 // selects only the current row.
-                                System.Data.DataRow[] rowsToDelete = ((System.Data.DataTable)(ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId])).Select("SequenceNo = " + iSequence);
-                                int i = 0;
-                                for (; !(i > rowsToDelete.Length - 1); i++)
+                                DataRow[] rowsToDelete = ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Select("SequenceNo = " + iSequence);
+                                for (int i = 0; i < rowsToDelete.Length; i++)
                                 {
                                     ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Rows.Remove(rowsToDelete[i]);
                                 }
@@ -413,7 +406,7 @@ namespace RackStock_DLL
                     case 3: //All Serial
                         // For serial items each selected serial counts as one, so the number of
                         // selected rows must equal ItemQty.
-                        if (Convert.ToDecimal(ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Compute("count(IsConsumed)", "IsConsumed=true and ItemId=" + ObjM.ItemId)) != Convert.ToDecimal(ObjM.ItemQty))
+                        if (Convert.ToDecimal(ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Compute("count(IsConsumed)", "IsConsumed=true and ItemId=" + ObjM.ItemId)) != ObjM.ItemQty)
                         {
                             autoLabel_Message.Text = "Total 'Select' must be equal to 'ItemQty' and 'Stock' must be available!";
                             autoLabel2.Visible = true;
@@ -552,7 +545,7 @@ namespace RackStock_DLL
             try
             {
                 // Works from any control because the form has KeyPreview set.
-                if (e.Control == true && e.KeyCode == Keys.A)
+                if (e.Control && e.KeyCode == Keys.A)
                 {
                     checkBoxAdv_SelectAll.Checked = !checkBoxAdv_SelectAll.Checked;
                 }
@@ -573,13 +566,13 @@ namespace RackStock_DLL
         {
             GridTableCellStyleInfo gs = gridGroupingControl_Stock.TableControl.GetTableViewStyleInfo(e.Inner.RowIndex, e.Inner.ColIndex);
             GridTableCellStyleInfoIdentity identity = gs.CellIdentity as GridTableCellStyleInfoIdentity;
-            Record r = ((Record)identity.DisplayElement.GetRecord());
+            Record r = identity.DisplayElement.GetRecord();
 
-            if (!(r == null))
+            if (r != null)
             {
                 // The clicked row itself matches this filter, so dr holds at least that row.
-                System.Data.DataRow[] dr = ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Select("ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and [FromRack]=" + r.GetValue("FromRack").ToString() + " and batchid=" + r.GetValue("batchid").ToString());
-                System.Data.DataRow drow = ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].NewRow();
+                DataRow[] dr = ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].Select("ItemId=" + ObjM.ItemId + " and fstorestageid=" + ObjM.FStoreStageId + " and [FromRack]=" + r.GetValue("FromRack").ToString() + " and batchid=" + r.GetValue("batchid").ToString());
+                DataRow drow = ObjM.DSStock.Tables["Item" + ObjM.ItemId + "_" + ObjM.ParentId].NewRow();
                 drow["branchid"] = dr[0]["branchid"].ToString();
                 drow["FromRack"] = dr[0]["FromRack"].ToString();
                 drow["fstorestageid"] = dr[0]["fstorestageid"].ToString();

@@ -209,22 +209,6 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridTableOptions TableOptions { get; private set; }
     }
 
-    /// <summary>Column positions of the TableControl.</summary>
-    public class GridTableModel
-    {
-        readonly DataGridView grid;
-
-        internal GridTableModel(DataGridView grid) { this.grid = grid; }
-
-        /// <summary>The TableControl column index of the named column (case-insensitive), or -1.</summary>
-        public int NameToColIndex(string name)
-        {
-            foreach (DataGridViewColumn c in grid.Columns)
-                if (string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)) return c.Index;
-            return -1;
-        }
-    }
-
     public class GridTableControlKeyEventArgs : EventArgs
     {
         public GridTableControlKeyEventArgs(GridTableControl tableControl, KeyEventArgs inner) { TableControl = tableControl; Inner = inner; }
