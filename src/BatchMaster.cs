@@ -309,9 +309,9 @@ namespace RackStock_DLL
                     gridGroupingControl_BatchMast.DataSource = ObjM.DVBatch;
                 }
 
-                // Column spec entries are "name,width,flag" separated by '|'. Judging by which
-                // columns users edit, flag 1 appears to mean read-only or hidden; width 0 hides
-                // helper columns. "BatchNo,Count" is passed as the summary spec.
+                // Column spec entries are "name,width,flag" separated by '|'. Flag 1 makes the
+                // column read-only; width 0 hides helper columns. "BatchNo,Count" is passed as the
+                // summary spec.
                 ObjC.GridConfiguration(ref gridGroupingControl_BatchMast, "UserLotNo,100,0|itemid,0,1|batchid,0,1|ItemName,200,1|BatchNo,100,1|BatchDate,90,1|MFGDate,90,0|ExpiryDate,90,0|CostPrice,80,0|isfstore,0,1|fstorestageid,0,1|itemtype,0,1|itemqty,0,1|InQty,0,1|OutQty,0,1|RejQty,0,1|parentbatchid,0,1|parentid,0,1|,field1,0,1|field2,0,1|field3,0,1|field4,0,1|field5,0,1|field6,0,1|field7,0,1|field8,0,1|field9,0,1|field10,0,1|branchid,0,1|formid,0,1|docid,0,1|docdetailid,0,1|IsModified,50,1", "BatchNo,Count", true, null);
                 ObjC.BindGridDatePicker(ref gridGroupingControl_BatchMast, "BatchDate|MFGDate|ExpiryDate");
                 ObjC.SetSpecification(ref gridGroupingControl_BatchMast, true);

@@ -1471,15 +1471,15 @@ namespace RackStock_DLL
                         // The relation links serials to rack rows on docdetailid, itemid and
                         // batchid, so both tables must contain those columns. A line can hold
                         // several rack rows of one batch, so the key is not made unique.
-                        DataColumn[] DCPStockId = new DataColumn[3];
-                        DCPStockId[0] = DSRackDet.Tables[0].Columns["docdetailid"];
-                        DCPStockId[1] = DSRackDet.Tables[0].Columns["itemid"];
-                        DCPStockId[2] = DSRackDet.Tables[0].Columns["batchid"];
-                        DataColumn[] DCCStockId = new DataColumn[3];
-                        DCCStockId[0] = DSRackDet.Tables[1].Columns["docdetailid"];
-                        DCCStockId[1] = DSRackDet.Tables[1].Columns["itemid"];
-                        DCCStockId[2] = DSRackDet.Tables[1].Columns["batchid"];
-                        DSRackDet.Relations.Add(new DataRelation("SerialDetail", DCPStockId, DCCStockId, false));
+                        DataColumn[] DCParent = new DataColumn[3];
+                        DCParent[0] = DSRackDet.Tables[0].Columns["docdetailid"];
+                        DCParent[1] = DSRackDet.Tables[0].Columns["itemid"];
+                        DCParent[2] = DSRackDet.Tables[0].Columns["batchid"];
+                        DataColumn[] DCChild = new DataColumn[3];
+                        DCChild[0] = DSRackDet.Tables[1].Columns["docdetailid"];
+                        DCChild[1] = DSRackDet.Tables[1].Columns["itemid"];
+                        DCChild[2] = DSRackDet.Tables[1].Columns["batchid"];
+                        DSRackDet.Relations.Add(new DataRelation("SerialDetail", DCParent, DCChild, false));
                     }
                 }
                 ViewRackDetail VWR = new ViewRackDetail(this);

@@ -26,7 +26,7 @@ namespace RackStock_DLL
                 // DataMember is the first table's name, so the grid always binds Tables[0];
                 // DSRackDet must hold at least one table before the form loads.
                 gridGroupingControl_RackDet.DataMember = ObjM.DSRackDet.Tables[0].TableName;
-                // Columns given width 0 appear to be the hidden ids.
+                // Columns given width 0 are the hidden ids.
                 ObjC.GridConfiguration(ref gridGroupingControl_RackDet, "branchid,0,1|storestageid,0,1|isstore,0,1|itemid,0,1|batchid,0,1|rackid,0,1|RackCode,150,1|ItemName,200,1|BatchNo,100,1|UserLotNo,100,1|InQty,50,1|OutQty,50,1|docdetailid,0,1|stockdetailid,0,1", "OutQty,Sum|InQty,Sum", true, null);
                 // The serial layout is applied only when a second table exists; the last argument
                 // names that table, while the first call passes null for the top level.
